@@ -28,8 +28,9 @@ public static class Program
                 Engine.Frame(FrameTime);
             if (Engine.quit)
                 break;
-            var keys = words.Skip(1).Where(w => Enum.GetNames<KeyCode>().Contains(w)).Select(Enum.Parse<KeyCode>).ToArray();
-            foreach (string word in words.Skip(1).Where(w => w != "show" && !Enum.GetNames<KeyCode>().Contains(w)))
+            string[] keyNames = Enum.GetNames<KeyCode>();
+            var keys = words.Skip(1).Where(keyNames.Contains).Select(Enum.Parse<KeyCode>).ToArray();
+            foreach (string word in words.Skip(1).Where(w => w != "show" && !keyNames.Contains(w)))
             {
                 if (!Click(word))
                     Console.WriteLine("unknown: " + word);
