@@ -16,17 +16,18 @@ public static class Scenes
         Engine.Scenes[4] = () => { };
     }
 
+    /// <summary>Makes an object at (x, y) from its parent, if it has one.</summary>
     static GameObject Make(string name, float x = 0, float y = 0, GameObject parent = null, string tag = "Untagged")
     {
         var o = new GameObject(name) { tag = tag };
         o.transform.parent = parent?.transform;
-        o.transform.position = new Vector2(x, y);
+        o.transform.Translate(new Vector2(x, y));
         return o;
     }
 
     static Text MakeText(string name, GameObject parent = null)
     {
-        return Make(name, 0, 0, parent).AddComponent<Text>();
+        return Make(name, parent: parent).AddComponent<Text>();
     }
 
     static void Box(GameObject o, float width, float height)
@@ -52,7 +53,7 @@ public static class Scenes
         player.AddComponent<PlayerHealth>();
         player.AddComponent<Animator>();
         controller.animator = player.AddComponent<PlayerAnimationController>();
-        controller.ouchFace = Make("OuchFace", -5, 0.5f, player);
+        controller.ouchFace = Make("OuchFace", parent: player);
         controller.ouchFace.SetActive(false);
 
         Box(Make("FailZone", -8, 0.5f, tag: "FailZone"), 1, 3);
@@ -71,7 +72,7 @@ public static class Scenes
         score.scoreText = MakeText("Score");
         var healthBar = Make("HealthBar");
         healthBar.AddComponent<Slider>();
-        Make("Fill", 0, 0, healthBar);
+        Make("Fill", parent: healthBar);
         healthBar.AddComponent<HealthCounter>().hpScore = MakeText("HP");
 
         var complete = Make("LevelCompleteCanvas");
@@ -97,7 +98,7 @@ public static class Scenes
             Box(enemy, 1, 1);
             var movement = enemy.AddComponent<EnemyMovement>();
             movement.exploosion = enemy.AddComponent<Animator>();
-            movement.myBody = Make("Body", 3 + 2 * i, lanes[kind - 1], enemy);
+            movement.myBody = Make("Body", parent: enemy);
         }
     }
 }
