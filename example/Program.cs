@@ -16,6 +16,7 @@ public static class Program
     {
         Scenes.Register();
         SceneManager.LoadScene(0);
+        string[] keyNames = Enum.GetNames<KeyCode>();
         int frames = 0;
         string line;
         while (!Engine.quit && (line = Console.ReadLine()) != null)
@@ -28,7 +29,6 @@ public static class Program
                 Engine.Frame(FrameTime);
             if (Engine.quit)
                 break;
-            string[] keyNames = Enum.GetNames<KeyCode>();
             var keys = words.Skip(1).Where(keyNames.Contains).Select(Enum.Parse<KeyCode>).ToArray();
             foreach (string word in words.Skip(1).Where(w => w != "show" && !keyNames.Contains(w)))
             {
