@@ -33,6 +33,9 @@ public class Controller : MonoBehaviour
     private float timerMin3;
     private float timerSec3;
     private float timerMil3;
+    // Attack keys that went down in a frame with no physics step, held for the next step's
+    // OnTriggerStay2D; stepped tells Update whether a step has run since the last frame.
+    private bool heldQ, heldW, heldE, stepped;
     private float trackTimer = 0;
     public float trackDur;
     public bool wonLevel;
@@ -101,6 +104,12 @@ public class Controller : MonoBehaviour
                 animator.atdwn = true;
             }
         }
+        // Input.GetKeyDown holds for one frame only, and a frame need not have a physics step, so a
+        // key that OnTriggerStay2D had no step to see is held until the next one.
+        heldQ = !stepped && (heldQ || Input.GetKeyDown(KeyCode.Q));
+        heldW = !stepped && (heldW || Input.GetKeyDown(KeyCode.W));
+        heldE = !stepped && (heldE || Input.GetKeyDown(KeyCode.E));
+        stepped = false;
 
         //Timers
         if (timerCheck1){
@@ -131,6 +140,10 @@ public class Controller : MonoBehaviour
         if (lostLevel && !wonLevel){
             doLostStuff();
         }
+    }
+
+    void FixedUpdate() {
+        stepped = true;
     }
 
     /// <summary>
@@ -224,7 +237,7 @@ public class Controller : MonoBehaviour
     void OnTriggerStay2D(Collider2D other) {
         if (!wonLevel && !lostLevel){
             //Timer 1 end
-            if (other.gameObject.tag == "Enemy1" && Input.GetKeyDown(KeyCode.Q) && !other.GetComponent<EnemyMovement>().isScored){
+            if (other.gameObject.tag == "Enemy1" && (Input.GetKeyDown(KeyCode.Q) || heldQ) && !other.GetComponent<EnemyMovement>().isScored){
                 timerCheck1 = false;
                 // The best moment is 0.2485 s after entry, half of 0.497. Early hits score
                 // timer*10000, late ones (0.497-timer)*10000; both peak near 2485 at the centre.
@@ -246,7 +259,7 @@ public class Controller : MonoBehaviour
                 fScoreValue1 = 1;
             }
             //Timer 2 end
-            if (other.gameObject.tag == "Enemy2" && Input.GetKeyDown(KeyCode.W) && !other.GetComponent<EnemyMovement>().isScored){
+            if (other.gameObject.tag == "Enemy2" && (Input.GetKeyDown(KeyCode.W) || heldW) && !other.GetComponent<EnemyMovement>().isScored){
                 timerCheck2 = false;
                 if(timer2 <= 0.2485){
                     Debug.Log("You were " + (0.2485 - timer2) + " seconds too early on Riot");
@@ -263,7 +276,7 @@ public class Controller : MonoBehaviour
                 fScoreValue2 = 1;
             }
             //Timer 3 end
-            if (other.gameObject.tag == "Enemy3" && Input.GetKeyDown(KeyCode.E) && !other.GetComponent<EnemyMovement>().isScored){
+            if (other.gameObject.tag == "Enemy3" && (Input.GetKeyDown(KeyCode.E) || heldE) && !other.GetComponent<EnemyMovement>().isScored){
                 timerCheck3 = false;
                 if(timer3 <= 0.2485){
                     Debug.Log("You were " + (0.2485 - timer3) + " seconds too early on Cloacker");
