@@ -86,14 +86,14 @@ public class Controller : MonoBehaviour
 
         // Attacks are ignored once the track has ended either way.
         if (!wonLevel && !lostLevel){
-            //Attack Straight
+            //Uppercut
             if (Input.GetKeyDown(KeyCode.Q)){
                 // Q, W and E each move the player to one of three heights, matching enemy types 1,
                 // 2 and 3 in OnTriggerStay2D.
                 this.transform.position = new Vector2(-5, 1.3f);
                 animator.atup = true;
             }
-            //Uppercut
+            //Attack Straight
             if (Input.GetKeyDown(KeyCode.W)){
                 this.transform.position = new Vector2(-5, 0.5f);
                 animator.atstrght = true;
