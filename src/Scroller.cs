@@ -30,7 +30,7 @@ public class Scroller : MonoBehaviour
         }
         target.transform.Translate(Vector2.left * Time.deltaTime * 1);
 
-        // Pieces 48 apart wrap by 48 past x = -24, so each pair keeps alternating with no gap.
+        // Pieces 24 apart wrap by 48 past x = -24, so each pair keeps alternating with no gap.
         if (target.transform.position.x <= -24)
         {
             target.transform.Translate(new Vector3(48, 0));
